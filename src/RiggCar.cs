@@ -138,10 +138,10 @@ public class RiggCar : MonoBehaviour
     {
         for (int i = 0; i < wheelsList.Count; i++)
         {
-            SortWheelList("fl", 0, i);
             SortWheelList("fr", 1, i);
             SortWheelList("bl", 2, i);
             SortWheelList("br", 3, i);
+            SortWheelList("fl", 0, i);
         }
     }
 
