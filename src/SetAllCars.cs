@@ -209,8 +209,7 @@ public class SetAllCars : MonoBehaviour
     [Inspect, Spacing(Before = 5, After = 5), Tab(TabsEnum.SetCars)]
     void SetCars()
     {
-        AdjustCarStats();
-        areCarsSet = true;
+        areCarsSet = AdjustCarStats();
     }
 
     [Inspect, Spacing(Before = 5, After = 5), Tab(TabsEnum.SetCars)]
@@ -236,12 +235,13 @@ public class SetAllCars : MonoBehaviour
     /// <summary>
     /// Start in change the car stats based on thee object in the list
     /// </summary>
-    void AdjustCarStats()
+    /// <returns> false when there is no asset or no stats for the car type </returns>
+    bool AdjustCarStats()
     {
         if (CarResources == null)
         {
             Debug.LogError("CarResources is null");
-            return;
+            return false;
         }
 
         for (int i = 0; i < vehicleList.Count; i++)
@@ -297,10 +297,14 @@ public class SetAllCars : MonoBehaviour
                     amt = Mathf.LerpUnclamped(CarResources.truckValues.minGrip, CarResources.truckValues.maxGrip, value);
                     vc.defaultGroundGrip = amt;
                     break;
+                default:
+                    Debug.LogError("No car stats for " + carType);
+                    return false;
             }
 
 
         }
+        return true;
     }
 
 

@@ -76,7 +76,7 @@ public class SetAllCarsTests
         Assert.Equal(maxSpeed, third.maxSpeedForward);
         Assert.Equal(steerAngle, third.maxSteerAngle);
         Assert.Equal(grip, third.defaultGroundGrip, 4);
-        Assert.Equal("Adjust settings for cars", Help(setAllCars, "SetCarsHelp"));
+        Assert.Equal(carType == SetAllCars.CarType.Bus ? "Please Set Cars!" : "Adjust settings for cars", Help(setAllCars, "SetCarsHelp"));
     }
 
     [Fact]
@@ -101,5 +101,6 @@ public class SetAllCarsTests
         SetAllCars setAllCars = new GameObject("Cars").AddComponent<SetAllCars>();
 
         Assert.Contains("CarResources is null", RiggCarTests.Log(() => Program.Press(setAllCars, "SetCars")));
+        Assert.Equal("Please Set Cars!", Help(setAllCars, "SetCarsHelp"));
     }
 }
