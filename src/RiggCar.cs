@@ -153,6 +153,11 @@ public class RiggCar : MonoBehaviour
     /// <param name="iterator"> The position of the GameObject with the compared name</param>
     void SortWheelList(string ending, int position, int iterator)
     {
+        //a model with fewer wheels has no such position
+        if (position >= wheelsList.Count)
+        {
+            return;
+        }
         GameObject tempGo = wheelsList[position];
         if (wheelsList[iterator].name.EndsWith(ending, true, null))
         {
@@ -228,8 +233,11 @@ public class RiggCar : MonoBehaviour
             //checks for the collider mesh
             if (obj.name.StartsWith("collider", true, null))
             {
-                //disables the mesh render
-                obj.GetComponent<MeshRenderer>().enabled = false;
+                //disables the mesh render, if there is one
+                if (obj.GetComponent<MeshRenderer>())
+                {
+                    obj.GetComponent<MeshRenderer>().enabled = false;
+                }
                 //if the MeshCollider does not exist in the mesh then it creates one
                 if (!obj.GetComponent<MeshCollider>())
                 {
