@@ -158,10 +158,9 @@ public class RiggCar : MonoBehaviour
         {
             return;
         }
-        GameObject tempGo = wheelsList[position];
         if (wheelsList[iterator].name.EndsWith(ending, true, null))
         {
-            tempGo = wheelsList[position];
+            GameObject tempGo = wheelsList[position];
             wheelsList[position] = wheelsList[iterator];
             wheelsList[iterator] = tempGo;
         }
@@ -192,8 +191,7 @@ public class RiggCar : MonoBehaviour
             if (obj.GetComponent<WheelCollider>())
             {
 
-                string Name = obj.name;
-                Name = Name.ToLower();
+                string Name = obj.name.ToLower();
 
                 WheelCollider collider = obj.GetComponent<WheelCollider>();
 
@@ -218,10 +216,7 @@ public class RiggCar : MonoBehaviour
             //checks for the wheel meshe
             if (obj.GetComponent<MeshFilter>() != null && obj.name.StartsWith("wheel", true, null))
             {
-                string Name = obj.name;
-                Name = Name.ToLower();
-                GameObject tempGameObject = obj;
-                wheelsList.Add(tempGameObject);
+                wheelsList.Add(obj);
             }
 
             //checks for the center of mass
