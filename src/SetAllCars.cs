@@ -53,8 +53,7 @@ public class SetAllCars : MonoBehaviour
     // Finds all the car stats like Max Speed, Max Steer Angle, etc..
     public void FindScriptableObject()
     {
-        LoadCarResourcesAsset carResources = Resources.Load<LoadCarResourcesAsset>("CarResources");
-        this.CarResources = carResources;
+        this.CarResources = Resources.Load<LoadCarResourcesAsset>("CarResources");
     }
 
     //Tells the user whether the scriptable object has been found
@@ -143,14 +142,12 @@ public class SetAllCars : MonoBehaviour
         {
             if (obj.GetComponent<VehicleController>())
             {
-                VehicleController vc = obj.GetComponent<VehicleController>();
                 vehicleList.Add(obj);
-                vehicleControllerList.Add(vc);
+                vehicleControllerList.Add(obj.GetComponent<VehicleController>());
             }
             if (obj.GetComponent<RiggCar>())
             {
-                RiggCar riggCar = obj.GetComponent<RiggCar>();
-                carRigging.Add(riggCar);
+                carRigging.Add(obj.GetComponent<RiggCar>());
             }
         }
         for (int i = 0; i < obj.transform.childCount; ++i)
@@ -247,7 +244,7 @@ public class SetAllCars : MonoBehaviour
         for (int i = 0; i < vehicleList.Count; i++)
         {
             VehicleController vc = vehicleList[i].GetComponent<VehicleController>();
-            float value = ((float)i / (float)vehicleList.Count);
+            float value = (float)i / vehicleList.Count;
             float amt = 0f;
 
             switch (carType)
